@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using MyBox;
-using MEC;
 
 /// <summary>
 /// Enemy that repeatedly aims at the current player and shoots, pausing when hit and resuming after

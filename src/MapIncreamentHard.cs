@@ -164,9 +164,8 @@ public class MapIncreamentHard : MonoBehaviour
 
 	private void UpdateEnemyShootSpeed(int currentWave)
 	{
-		// Wave n reads entry n-1, but the last entry is never used because n must be below Count;
-		// wave 0 would index -1.
-		if (currentWave < waveToShootSpeed.Count)
+		// Wave n reads entry n-1, up to the last entry; wave 0 would index -1.
+		if (currentWave <= waveToShootSpeed.Count)
 		{
 			EnemyShootSpeed = waveToShootSpeed[currentWave - 1].Speed;
 		}
@@ -236,7 +235,7 @@ public class MapIncreamentHard : MonoBehaviour
 	void UpdateArrowExactly(int currentWave)
 	{
 		float exactly = 1;
-		if (currentWave < wavesToExactly.Count)
+		if (currentWave <= wavesToExactly.Count)
 		{
 			exactly = wavesToExactly[currentWave - 1].Exactly;
 		}

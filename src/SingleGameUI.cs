@@ -1,4 +1,3 @@
-using MyBox;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -14,12 +14,13 @@ public class WeatherController : MonoBehaviour {
         Instance = this;
         currentParticle = MakeRandomParticles();
         currentParticle.gameObject.SetActive(true);
+        if (SingleGame.Instance != null) SingleGame.Instance.OnWaveChanged += RunRandomParticle;
     }
 
     void RunRandomParticle(int wave) {
         // The weather changes on waves 6, 14, 22 and so on, where wave + 2 is a multiple of 8.
         if ((wave + 2) % WaveChangeRange == 0) {
-            MakeRandomParticles();
+            currentParticle = MakeRandomParticles();
         }
     }
 

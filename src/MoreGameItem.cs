@@ -1,7 +1,7 @@
 using System;
 
 [Serializable]
-public class GameJsonItem
+public class MoreGameItem
 {
     public string GameName = string.Empty;
     public string LinkGame = string.Empty;

@@ -1,0 +1,4 @@
+public enum AdsFullType
+{
+    Normal, Continue
+}

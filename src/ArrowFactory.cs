@@ -1,0 +1,3 @@
+public class ArrowFactory : PrefabFactory<ArrowFactory, ArrowType>
+{
+}

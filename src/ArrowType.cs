@@ -1,0 +1,4 @@
+public enum ArrowType
+{
+    Normal, Power
+}

@@ -1,0 +1,4 @@
+public enum BodyType
+{
+    HEADSHOT, Body2, RightHand1
+}

@@ -1,0 +1,3 @@
+public class BowFactory : PrefabFactory<BowFactory, BowType>
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameConfig : ScriptableObject
+{
+    /// <summary>
+    /// The arrow's launch speed at full draw.
+    /// </summary>
+    public float XBowPower = 30f;
+}

@@ -1,0 +1,4 @@
+public enum ItemType
+{
+    Boom, Health, Ice, Power, Security
+}

@@ -1,0 +1,4 @@
+public static class RemoteKey
+{
+    public const string RewardID = "RewardID";
+}
