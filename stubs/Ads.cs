@@ -93,7 +93,7 @@ namespace GoogleMobileAds.Api
         string adUnitId;
         bool loaded;
 
-        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+        public static RewardBasedVideoAd Instance { get; internal set; } = new RewardBasedVideoAd();
 
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed, OnAdStarted, OnAdLeavingApplication;

@@ -337,6 +337,7 @@ namespace UnityEngine
             PlayerPrefs.values.Clear();
             SceneManagement.SceneManager.LoadScene(null);
             GoogleMobileAds.Api.AdRequest.FailToLoad = false;
+            GoogleMobileAds.Api.RewardBasedVideoAd.Instance = new GoogleMobileAds.Api.RewardBasedVideoAd();
             Advertisements.Advertisement.isInitialized = true;
         }
 

@@ -210,8 +210,14 @@ public class SingleGameTests : World
     [Fact]
     public void WeatherChangesOnWaveFourteenAndTheWindBlowsFromWaveFifteen()
     {
-        Load("Game", 14);
+        // With this seed the weather of wave 14 differs from the one at start.
+        UnityEngine.Random.InitState(2);
+        Singleton<MapGame>.Instance.CurentLevel.Value = 14;
+        Scenes.Load("Game");
+        ParticleSystem atStart = Find<ParticleSystem>();
+        Host.Run(0.2f);
         ParticleSystem weather = Get<ParticleSystem>(WeatherController.Instance, "currentParticle");
+        Assert.NotSame(atStart, weather);
         Assert.Same(Find<ParticleSystem>(), weather);
         foreach (AIEnemy enemy in Enemies())
         {
