@@ -19,8 +19,6 @@ namespace UnityEngine
 
         public int GetInstanceID() { return id; }
 
-        public override string ToString() { return name; }
-
         public static bool operator ==(Object a, Object b)
         {
             bool aNull = (object)a == null || a.destroyed, bNull = (object)b == null || b.destroyed;
@@ -154,7 +152,7 @@ namespace UnityEngine
         public Transform parent { get { return parentTransform; } }
         public Transform root { get { return parent == null ? this : parent.root; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } }
 
         public Vector3 position
         {

@@ -15,11 +15,10 @@ namespace UnityEngine
         public float angularVelocity;
         public bool isKinematic;
         public float gravityScale = 1f;
-        public float mass = 1f;
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
-            velocity += force / mass * (mode == ForceMode2D.Impulse ? 1f : Time.deltaTime);
+            velocity += force * (mode == ForceMode2D.Impulse ? 1f : Time.deltaTime);
         }
     }
 

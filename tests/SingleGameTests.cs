@@ -86,11 +86,21 @@ public class SingleGameTests : World
     }
 
     [Fact]
-    public void IcePausesAnEnemyUntilItMelts()
+    public void IceOrAHitInterruptsAnEnemyUntilItRecovers()
     {
         Load("Game");
         Enemies()[0].FreezeIce();
-        for (int frame = 0; frame < 230; frame++)
+        AssertNoShotThenAShot(3.8f);
+        Host.Run(3);
+        Load("Game");
+        Host.Run(2);
+        Hit(Enemies()[0], BodyType.Body2, SingleGame.Instance.currentPlayer);
+        AssertNoShotThenAShot(2.2f);
+    }
+
+    private static void AssertNoShotThenAShot(float quietSeconds)
+    {
+        for (int frame = 0; frame < quietSeconds * 60; frame++)
         {
             Host.Frame();
             Assert.Empty(Flying());
