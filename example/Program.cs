@@ -52,6 +52,7 @@ public static class Program
             }
             else if (!player.IsDead && enemy != null)
             {
+                Say("drag to shoot at " + enemy.name);
                 Touches.Shoot(player, enemy.hipTranforms.position, new Vector2(640, 360));
             }
             Run(1.5f);
@@ -73,6 +74,7 @@ public static class Program
             if (a != null && b != null)
             {
                 bool isATurn = i % 2 == 0;
+                Say((isATurn ? "player 1" : "player 2") + " drags to shoot");
                 Touches.Shoot(isATurn ? a : b, (isATurn ? b : a).hipTranforms.position, new Vector2(isATurn ? 960 : 320, 360), 50);
             }
             Run(1.5f);
