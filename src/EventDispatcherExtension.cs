@@ -36,7 +36,7 @@ public static class EventDispatcherExtension
         foreach (Action<object> callback in current.GetInvocationList())
         {
             var owner = callback.Target as UnityEngine.Object;
-            if (callback.Target != null && owner == null)
+            if ((object)owner != null && owner == null)
             {
                 sender.RemoveListener(eventID, callback);
             }
