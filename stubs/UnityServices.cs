@@ -148,7 +148,7 @@ namespace UnityEngine
 
     public static class LayerMask
     {
-        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "StickMan", "ArrowA", "ArrowB" };
+        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "", "ArrowA", "ArrowB" };
 
         public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
     }

@@ -97,7 +97,7 @@ public class DialogTests : World
         Host.Run(0.5f);
         Assert.Equal(42000, Game.Gold);
         Assert.Equal("42000", Text("Coin"));
-        Assert.Contains("FB purchase event: 2 USD productId=stickmanarcherp2", log.ToString());
+        Assert.Contains("FB purchase event: 2 USD productId=" + Purchaser.CoinPack02, log.ToString());
         Click("CloseButton");
         Host.Run(0.5f);
         Assert.Equal(1, Time.timeScale);
