@@ -222,6 +222,7 @@ public class AdsManager : MonoBehaviour
     public void HandleInterstitialClosed(object sender, EventArgs args)
     {
         Time.timeScale = 1f;
+        ((InterstitialAd)sender).Destroy();
     }
 
     public void HandleInterstitialLeftApplication(object sender, EventArgs args)
@@ -231,7 +232,7 @@ public class AdsManager : MonoBehaviour
 
     void ShowUnityAds(string zone = "")
     {
-        if (UnityEngine.Advertisements.Advertisement.IsReady())
+        if (UnityEngine.Advertisements.Advertisement.IsReady(zone))
         {
             UnityEngine.Advertisements.Advertisement.Show(zone, new UnityEngine.Advertisements.ShowOptions
             {

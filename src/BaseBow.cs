@@ -123,6 +123,7 @@ public class BaseBow : MonoBehaviour {
         OnUnit = false;
         if (currentArrow) {
             currentArrow.Fall();
+            currentArrow = null;
         }
         StartCoroutine(Deactive());
     }

@@ -398,6 +398,7 @@ public abstract class BaseUnit : MonoBehaviour {
         securityKeeper.transform.localScale = Vector3.zero;
         securityKeeper.transform.DOScale(2, 0.5f).SetEase(Ease.OutBounce).Play();
         securityKeeper.gameObject.SetActive(true);
+        securityKeeper.StopAllCoroutines();
         var rt = securityKeeper.StartCoroutine(SecurityDurationRoutine(delayTime));
     }
 

@@ -37,7 +37,7 @@ public class UseBooterItem : MonoBehaviour
 		Game.OnGoldChanged += Game_OnGoldChanged;
 	}
 
-	void OnDisable()
+	void OnDestroy()
 	{
 		Game.OnGoldChanged -= Game_OnGoldChanged;
 	}

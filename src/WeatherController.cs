@@ -58,9 +58,9 @@ public class WeatherController : MonoBehaviour {
         if (xForce < 0) {
             x = 180;
         }
-        Quaternion rt = ps.transform.rotation;
+        Vector3 rt = ps.transform.rotation.eulerAngles;
         rt.y = x;
-        ps.transform.localRotation = rt;
+        ps.transform.localRotation = Quaternion.Euler(rt.x, rt.y, rt.z);
         velocityOverLifetime.xMultiplier = Mathf.Abs(xForce);
     }
 }

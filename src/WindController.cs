@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// After DelayTime seconds, this changes the 2D wind every ChangeWindDuration seconds by adding the
-/// wind to the x component of the global Physics2D.gravity.
+/// wind, in place of the last one, to the x component of the global Physics2D.gravity.
 /// </summary>
 public class WindController : MonoBehaviour {
     public float CurrentWind;
@@ -59,6 +59,8 @@ public class WindController : MonoBehaviour {
 
     public void EndWind() {
         StopAllCoroutines();
+        Physics2D.gravity -= new Vector2(CurrentWind, 0);
+        CurrentWind = 0;
     }
 
     IEnumerator WindRoutine() {
@@ -67,6 +69,7 @@ public class WindController : MonoBehaviour {
             // Wind is between 1 and WindMax in strength, and its direction is picked by a coin
             // flip.
             float sign = Random.value > 0.5f ? -1: 1;
+            Physics2D.gravity -= new Vector2(CurrentWind, 0);
             CurrentWind = sign * Random.Range(1, WindMax);
             Physics2D.gravity += new Vector2(CurrentWind, 0);
             yield return changeWait;

@@ -86,6 +86,8 @@ namespace GoogleMobileAds.Api
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
+
+        public void Destroy() { Console.WriteLine("Interstitial destroyed: " + adUnitId); }
     }
 
     public class RewardBasedVideoAd
@@ -136,7 +138,10 @@ namespace UnityEngine.Advertisements
         /// <summary>For a test's own call only: no ad is ready while false.</summary>
         public static bool isInitialized = true;
 
-        public static bool IsReady(string placementId = null) { return isInitialized; }
+        /// <summary>For a test's own call only: the placement of this id ("" is the default one) is not ready.</summary>
+        public static string notReadyPlacement;
+
+        public static bool IsReady(string placementId = null) { return isInitialized && (placementId ?? "") != notReadyPlacement; }
 
         public static void Show(string placementId, ShowOptions showOptions)
         {

@@ -337,6 +337,7 @@ namespace UnityEngine
             GoogleMobileAds.Api.AdRequest.FailToLoad = false;
             GoogleMobileAds.Api.RewardBasedVideoAd.Instance = new GoogleMobileAds.Api.RewardBasedVideoAd();
             Advertisements.Advertisement.isInitialized = true;
+            Advertisements.Advertisement.notReadyPlacement = null;
         }
 
         internal static IEnumerable<T> Live<T>()

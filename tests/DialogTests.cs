@@ -143,6 +143,9 @@ public class DialogTests : World
         var results = new List<string>();
         AdsManager.Instance.OnRewardResult += (rewarded, type) => results.Add(rewarded + " " + type);
         AdsManager.Instance.ShowRewardVideo(true, AdsFullType.Continue);
+        // Only the reward zone is ready, not the default placement.
+        Advertisement.notReadyPlacement = "";
+        AdsManager.Instance.rewardUnityZoneId = "rewardedVideo";
         AdsManager.Instance.ShowRewardVideo(false, AdsFullType.Normal);
         Assert.Equal(new[] { "True Continue", "True Normal" }, results);
         AdsManager.Instance.ShowBannerWithSize(320, 50, AdPosition.Bottom);

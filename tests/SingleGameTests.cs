@@ -26,12 +26,15 @@ public class SingleGameTests : World
     {
         Load("Game", 2);
         AIEnemy[] enemies = Enemies();
+        // The first dies holding a power arrow, and its fallen bow is put away for the next wave.
+        Collect(ItemType.Power, enemies[0], new Vector3(0, 3, 0));
         Hit(enemies[0], BodyType.HEADSHOT, SingleGame.Instance.currentPlayer);
         Host.Run(3);
         Assert.Equal("WAVE 2", Text("WaveText"));
         Hit(enemies[1], BodyType.HEADSHOT, SingleGame.Instance.currentPlayer);
         Host.Run(2.5f);
         Assert.Equal("WAVE 3", Text("WaveText"));
+        Assert.All(Enemies(), e => Assert.Contains(e.GetComponentInChildren<BaseBow>().currentArrow, e.GetComponentsInChildren<Arrow>()));
     }
 
     [Fact]
@@ -176,12 +179,14 @@ public class SingleGameTests : World
         Assert.Equal(1, Health(player));
         Collect(ItemType.Power, player, new Vector3(0, 3, 0));
         Assert.Contains(player.GetComponentsInChildren<Arrow>(), a => a.Type == ArrowType.Power);
-        Host.Run(2.5f);
+        // Taken while the 2.5s shield of the start still stands.
         Collect(ItemType.Security, player, new Vector3(0, 3, 0));
         Assert.True(Shown("Security"));
         Collect(ItemType.Ice, player, new Vector3(0, 3, 0));
         Assert.Equal(2, Object.FindObjectsOfType<Transform>().Count(t => t.name == "Ice"));
-        Host.Run(5);
+        Host.Run(2.5f);
+        Assert.True(Shown("Security"));
+        Host.Run(2.5f);
         Assert.False(Shown("Security") || Shown("Ice"));
         Collect(ItemType.Ice, Enemies()[0], new Vector3(0, 3, 0));
         Assert.True(Get<UnityEngine.UI.Image>(player, "iceImage").gameObject.activeSelf);
@@ -221,7 +226,7 @@ public class SingleGameTests : World
     public void WeatherChangesOnWaveFourteenAndTheWindBlowsFromWaveFifteen()
     {
         // With this seed the weather of wave 14 differs from the one at start.
-        UnityEngine.Random.InitState(2);
+        UnityEngine.Random.InitState(3);
         Singleton<MapGame>.Instance.CurentLevel.Value = 14;
         Scenes.Load("Game");
         ParticleSystem atStart = Find<ParticleSystem>();
@@ -239,6 +244,7 @@ public class SingleGameTests : World
         Assert.NotEqual(0, wind);
         Assert.Equal((wind / 10).ToString("0.0"), Text("WindSpeed"));
         Assert.Equal(Mathf.Abs(wind / 100), weather.forceX, 4);
+        Assert.Equal(System.Math.Sign(wind), (weather.transform.rotation * Vector3.right).x, 3);
         Arrow arrow = Shoot(new Vector3(0, 12, 0), SingleGame.Instance.currentPlayer);
         Host.Run(0.5f);
         Assert.Equal(System.Math.Sign(wind), System.Math.Sign(arrow.GetComponent<Rigidbody2D>().velocity.x - 20));

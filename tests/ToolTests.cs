@@ -25,10 +25,10 @@ public class ToolTests : World
         Assert.InRange(Math.Abs(first), 1, 10);
         Assert.Equal(first, Physics2D.gravity.x, 4);
         Host.Run(2);
-        Assert.Equal(first + wind.CurrentWind, Physics2D.gravity.x, 4);
+        Assert.Equal(wind.CurrentWind, Physics2D.gravity.x, 4);
         wind.EndWind();
         Host.Run(4);
-        Assert.Equal(first + wind.CurrentWind, Physics2D.gravity.x, 4);
+        Assert.Equal(0, Physics2D.gravity.x);
     }
 
     [Fact]
