@@ -51,10 +51,10 @@ public class AIEnemy : BaseUnit
         {
             // Only one aiming cycle runs at a time; a leftover one is stopped before a new one
             // starts.
-            if (abctor != null)
-                StopCoroutine(abctor);
-            abctor = CalculateShooting();
-            yield return StartCoroutine(abctor);
+            if (shootingtor != null)
+                StopCoroutine(shootingtor);
+            shootingtor = CalculateShooting();
+            yield return StartCoroutine(shootingtor);
         }
     }
 
@@ -114,7 +114,7 @@ public class AIEnemy : BaseUnit
         yield return new WaitForSeconds(MapIncreamentHard.Instance.EnemyShootSpeed);
     }
 
-    private IEnumerator abctor;
+    private IEnumerator shootingtor;
     private IEnumerator beHitor;
 
     protected override void OnIceEffectComplete()
@@ -145,8 +145,8 @@ public class AIEnemy : BaseUnit
     {
         if (CalculatShootor != null)
             StopCoroutine(CalculatShootor);
-        if (abctor != null)
-            StopCoroutine(abctor);
+        if (shootingtor != null)
+            StopCoroutine(shootingtor);
         base.BeHit();
         yield return new WaitForSeconds(0.35f);
         CalculatShootor = CalculateRoutine();
