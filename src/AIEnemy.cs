@@ -62,8 +62,6 @@ public class AIEnemy : BaseUnit
     {
         if (currentBow.currentArrow != null)
         {
-            Vector2 direction = target.transform.position - transform.position;
-
             angle = rightHand.localEulerAngles.z;
             // The aim angle is a random 25 to 49 degrees, reached on the hand as 90 minus it, e.g.
             // 30 gives a hand rotation of 60.

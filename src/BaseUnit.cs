@@ -190,7 +190,6 @@ public abstract class BaseUnit : MonoBehaviour {
             StopCoroutine(rewindtor);
         rewindtor = RewindArrow(0.1f);
         StartCoroutine(rewindtor);
-        _power = 0f;
         SoundManager.Instance.PlayOneShot("shoot");
     }
 
@@ -399,7 +398,7 @@ public abstract class BaseUnit : MonoBehaviour {
         securityKeeper.transform.DOScale(2, 0.5f).SetEase(Ease.OutBounce).Play();
         securityKeeper.gameObject.SetActive(true);
         securityKeeper.StopAllCoroutines();
-        var rt = securityKeeper.StartCoroutine(SecurityDurationRoutine(delayTime));
+        securityKeeper.StartCoroutine(SecurityDurationRoutine(delayTime));
     }
 
     IEnumerator SecurityDurationRoutine(float delayTime) {

@@ -18,7 +18,6 @@ public class BodyElement : MonoBehaviour {
 
     public void StartRagdoll() {
         rib.isKinematic = false;
-        var hinge = GetComponent<HingeJoint2D>();
         if (hinge) {
             hinge.enabled = true;
         }

@@ -86,7 +86,7 @@ public class MultiplyGame : MonoBehaviour
             case ItemType.Ice:
                 // Ice freezes the opponent, not the collector; any tag other than "PlayerA" is
                 // treated as player B.
-                if (unit.tag == "PlayerA")
+                if (unit.tag == TAGS.PlayerA)
                 {
                     playerB.FreezeIce();
                 }
@@ -136,7 +136,7 @@ public class MultiplyGame : MonoBehaviour
             // Stops pending respawns so no new player appears behind the finish dialog.
             StopAllCoroutines();
             IsWined = true;
-            MultiplyGameUI.Instance.ShowGameFinishDialog(aScore > bScore ? true : false);
+            MultiplyGameUI.Instance.ShowGameFinishDialog(aScore > bScore);
         }
     }
 

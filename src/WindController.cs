@@ -25,7 +25,7 @@ public class WindController : MonoBehaviour {
         //variables we need to know (consts and precalcs)
         Vector3 p = target.position;
         float gravity = Physics.gravity.magnitude;
-        float angle = ToTheTargetDegre * Mathf.Deg2Rad; ;
+        float angle = ToTheTargetDegre * Mathf.Deg2Rad;
 
         #region idk
 
